@@ -68,10 +68,8 @@ public class GameGUI : MonoBehaviour
             pos.y += pos.height;
             if(GUI.Button(pos, "Replay"))
             {
-                // Square.Awake also resets this, but score has no other reset, so it must be
-                // zeroed here before reloading.
+                // Square.Awake also resets this.
                 Square.speedScale = 0.5f;
-                Generator.score = 0;
                 Application.LoadLevel("GameScene");
             }
 

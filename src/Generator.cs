@@ -28,6 +28,7 @@ public class Generator : MonoBehaviour
     void Awake()
     {
         instance = this;
+        score = 0;
     }
 
     void Start()
