@@ -120,6 +120,7 @@ public class Generator : MonoBehaviour
         v.y = columnSize;
 
         List<int> columnIndex = new List<int>();
+        int cleared = 0;
 
         foreach(Square square in this.colorSquares[colorIndex])
         {
@@ -133,6 +134,7 @@ public class Generator : MonoBehaviour
                 this.columns[square.columnIndex].Add(square);
 
                 square.spriteRenderer.material.color = transparentColor;
+                cleared++;
             }
             columnIndex.Add(square.columnIndex);
         }
@@ -141,7 +143,7 @@ public class Generator : MonoBehaviour
         this.colorSquares[colorIndex].Clear();
 
         // Points grow with speed: 3 squares at speedScale 0.5 give 15.
-        score += (int)(columnIndex.Count * Square.speedScale * 10); // Scoring
+        score += (int)(cleared * Square.speedScale * 10); // Scoring
 
         foreach(int index in columnIndex)
         {

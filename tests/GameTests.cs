@@ -96,6 +96,15 @@ public class GameTests
         }
         Assert.Equal((int)(cleared.Count * 0.501f * 10), Generator.score);
         Assert.Equal(0.501f, Square.speedScale, 5);
+
+        // Each colour once clears every square on screen; the new active ones are still above the top.
+        foreach (string name in Program.colors)
+        {
+            Run("click " + name);
+        }
+        int score = Generator.score;
+        Run("click " + ColorOfFirstColumn());
+        Assert.Equal(score, Generator.score);
     }
 
     [Fact]
