@@ -32,9 +32,13 @@ public class GameGUI : MonoBehaviour
         // for the dead line, so this Awake must run before Generator.Start.
         buttonOffset =buttonHeight + 2 * gap;
 
-        // Subscribes to a static delegate that outlives the scene, so each scene load adds another
-        // handler.
+        // Subscribes to a static delegate that outlives the scene; OnDestroy removes the handler.
         Square.gameOver += GameOver;
+    }
+
+    void OnDestroy()
+    {
+        Square.gameOver -= GameOver;
     }
 
    void Start() 

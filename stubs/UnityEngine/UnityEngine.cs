@@ -238,12 +238,13 @@ public static class Application
         hasQuit = true;
     }
 
-    // One frame: a pending level is loaded and awoken, then Start, Update and OnGUI, with the
-    // host's key and click for this frame alone.
+    // One frame: a pending level replaces the destroyed objects and is awoken, then Start, Update
+    // and OnGUI, with the host's key and click for this frame alone.
     public static void RunFrame(KeyCode? key = null, Vector2? click = null)
     {
         if (level != null)
         {
+            Send("OnDestroy");
             objects.Clear();
             objects.AddRange(scenes[level]());
             level = null;
