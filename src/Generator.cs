@@ -38,7 +38,7 @@ public class Generator : MonoBehaviour
         int field = columnCount + 1; 
         // Width spans columnCount + 1 world units; ySize is the matching height, e.g. 9 * 1280/720
         // = 16.
-        ySize = field * ((float)Screen.height / (float)Screen.width);
+        ySize = field * ((float)Screen.height / Screen.width);
 
         Camera.main.orthographicSize = ySize / 2;
 
