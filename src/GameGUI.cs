@@ -16,7 +16,7 @@ public class GameGUI : MonoBehaviour
 
    Rect pos = new Rect(0f, 0f, 10f, 10f);
 
-   private Texture2D[] textures = new Texture2D[5];
+   private Texture2D[] textures = new Texture2D[Generator.colorCount];
    
 
 
