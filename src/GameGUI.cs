@@ -88,10 +88,6 @@ public class GameGUI : MonoBehaviour
 
        GUIContent gui = new GUIContent();
 
-         GUIStyle myButtonStyle = new GUIStyle();
-         myButtonStyle.stretchWidth = true;
-         myButtonStyle.stretchHeight = true;
-
          pos.x = gap;
          pos.y = Screen.height - gap - buttonHeight;
          pos.width = buttonWidth;

@@ -289,8 +289,6 @@ public class GUIStyle
     public TextAnchor alignment;
     public int fontSize;
     public bool richText;
-    public bool stretchWidth;
-    public bool stretchHeight;
 }
 
 public class GUISkin
