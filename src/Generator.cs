@@ -61,13 +61,13 @@ public class Generator : MonoBehaviour
                 p.y = (ySize/ 2 + 0.5f) + k;
                 Transform square = Instantiate(squarePrefab, p, Quaternion.identity) as Transform;
 
-                Square temp = square.GetComponent<Square>();
-                temp.columnIndex = i; 
+                Square newSquare = square.GetComponent<Square>();
+                newSquare.columnIndex = i; 
 
-                InitSquare(temp);
-                column.Add(temp);
+                InitSquare(newSquare);
+                column.Add(newSquare);
 
-                temp.spriteRenderer.material.color = transparentColor;
+                newSquare.spriteRenderer.material.color = transparentColor;
             }
             // Copy kept; the working list is cleared and reused for the next column.
             columns.Add(new List<Square>(column));
